@@ -1,0 +1,7 @@
+using CytaVex.Modularity;
+
+namespace CytaVex;
+
+public class CytaVexCoreModule : CytaVexModule
+{
+}

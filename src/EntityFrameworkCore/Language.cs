@@ -1,0 +1,3 @@
+namespace CytaVex.EntityFrameworkCore;
+
+public record Language(string Name, string DisplayName);
