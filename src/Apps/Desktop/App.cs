@@ -11,7 +11,7 @@ public class App : Application
 {
     public override void Initialize() => Styles.Add(new FluentTheme());
 
-    // The window opens once the database is ready; a failure goes on to Main's crash report.
+    // The window opens once the database is ready; a failure reaches Main's crash report.
     public override void OnFrameworkInitializationCompleted()
     {
         // Off the UI thread, whose synchronization context would deadlock the wait.
