@@ -1,5 +1,7 @@
 using System;
 using Avalonia;
+using Avalonia.Logging;
+using Avalonia.Media;
 using Avalonia.ReactiveUI;
 using CytaVex.Apps.MVVM.Services.Application;
 using CytaVex.Apps.MVVM.Services.Logging;
@@ -67,13 +69,13 @@ internal class Program
             .WithInterFont()
             // Explicit default family: widgets that resolve their font through the
             // font manager use Inter instead of the platform default
-            .With(new global::Avalonia.Media.FontManagerOptions { DefaultFamilyName = "fonts:Inter#Inter" });
+            .With(new FontManagerOptions { DefaultFamilyName = "fonts:Inter#Inter" });
 
-        return builder.With(new global::Avalonia.SkiaOptions
+        return builder.With(new SkiaOptions
                        {
                            // GPU resource cache ceiling
                            MaxGpuResourceSizeBytes = 256_000_000
                        })
-                       .LogToTrace(global::Avalonia.Logging.LogEventLevel.Warning).UseReactiveUI();
+                       .LogToTrace(LogEventLevel.Warning).UseReactiveUI();
     }
 }
