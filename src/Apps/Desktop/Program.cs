@@ -64,18 +64,17 @@ internal class Program
 
     public static AppBuilder BuildAvaloniaApp()
     {
-        var builder = AppBuilder.Configure<App>()
+        return AppBuilder.Configure<App>()
             .UsePlatformDetect()
             .WithInterFont()
             // Explicit default family: widgets that resolve their font through the
             // font manager use Inter instead of the platform default
-            .With(new FontManagerOptions { DefaultFamilyName = "fonts:Inter#Inter" });
-
-        return builder.With(new SkiaOptions
-                       {
-                           // GPU resource cache ceiling
-                           MaxGpuResourceSizeBytes = 256_000_000
-                       })
-                       .LogToTrace(LogEventLevel.Warning).UseReactiveUI();
+            .With(new FontManagerOptions { DefaultFamilyName = "fonts:Inter#Inter" })
+            .With(new SkiaOptions
+            {
+                // GPU resource cache ceiling
+                MaxGpuResourceSizeBytes = 256_000_000
+            })
+            .LogToTrace(LogEventLevel.Warning).UseReactiveUI();
     }
 }
